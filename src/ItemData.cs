@@ -1,0 +1,15 @@
+using LiteDB;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+
+
+namespace NordaRio
+{
+    public sealed class ItemData
+    {
+        public ItemData()
+        {
+        }
+
+    }
+}
