@@ -86,6 +86,7 @@ namespace NordaRio
                 newSetting.printer = printer;
                 item.Printers.Remove(setting);
                 item.Printers.Add(newSetting);
+                DataController<Item>.InsertOrUpdate(item.Id, item);
             }
             await Clients.Others.SendAsync("UpsertPrinter", printer);
         }
@@ -101,6 +102,7 @@ namespace NordaRio
             {
                 var setting = item.Printers.SingleOrDefault(x => x.printer.Id == printer.Id);
                 item.Printers.Remove(setting);
+                DataController<Item>.InsertOrUpdate(item.Id, item);
             }
             await Clients.Others.SendAsync("DeletePrinter", printer);
         }
