@@ -76,6 +76,10 @@ namespace NordaRio
                     {
                         group.Tables = new List<StoreTable>();
                     }
+                    if(table.Id < 0)
+                    {
+                        table.Id = group.Tables.Count + 1;
+                    }
                     group.Tables.Add(table);
                     storetable.Insert(group);
                 }
