@@ -50,6 +50,11 @@ namespace NordaRio
             DataController<Item>.AllData = newItems;
             await Clients.Others.SendAsync("GetItems", DataController<Item>.AllData);
         }
+        public async Task SaveStoreInfo(StoreInfo info)
+        {
+            StoreData.storeInfo = info;
+            await Clients.Others.SendAsync("GetStoreInfo", StoreData.storeInfo);
+        }
         public async Task UpsertOption(PosOption option)
         {
             DataController<PosOption>.InsertOrUpdate(option.Id, option);
