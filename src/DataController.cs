@@ -17,8 +17,18 @@ namespace NordaRio
             set
             {
                 var col = StoreDB.Instance.db.GetCollection<T>(typeof(T).Name);
-                col.DeleteAll();
-                col.InsertBulk(value, 5000);
+                StoreDB.Instance.db.BeginTrans();
+                try
+                {
+                    col.DeleteAll();
+                    col.InsertBulk(value, 5000);
+                    StoreDB.Instance.db.Commit();
+                }
+                catch (Exception)
+                {
+                    StoreDB.Instance.db.Rollback();
+                    throw;
+                }
             }
         }
         public static bool InsertOrUpdate(int Id, T value)

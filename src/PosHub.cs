@@ -38,7 +38,10 @@ namespace NordaRio
         #region user action
         public async Task CheckOut(Order order)
         {
-            PaymentData.InsertPayment(order);
+            if (!PaymentData.InsertPayment(order))
+            {
+                throw new HubException("The order was not saved.");
+            }
             await Clients.Others.SendAsync("CheckOut", order);
         }
 

@@ -33,7 +33,7 @@ namespace NordaRio
             {
                 return new StoreTable();
             }
-            return DataController<TableGroup>.FindById(groupId).Tables.SingleOrDefault(x => x.Id == Id);
+            return DataController<TableGroup>.FindById(groupId)?.Tables?.SingleOrDefault(x => x.Id == Id);
         }
 
         public static bool InsertOrUpdateTableGroup(TableGroup value)

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
+using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
@@ -94,6 +95,7 @@ namespace NordaRio
             Assert.Contains(await Get<List<Item>>("GetItems"), x => x.Id == 50 && x.Name == "Tea");
             var others = await Passed<List<Item>>("GetItems", "SaveItems", new List<Item> { new Item { Id = 60, Name = "Cake" } });
             Assert.Equal("Cake", Assert.Single(others).Name);
+            await Assert.ThrowsAsync<HubException>(() => tills.Caller.InvokeAsync("SaveItems", new List<Item> { new Item { Id = 61 }, new Item { Id = 61 } }));
             Assert.Equal(60, Assert.Single(await Get<List<Item>>("GetItems")).Id);
         }
 
@@ -141,6 +143,7 @@ namespace NordaRio
             var voided = Assert.Single(ReportDB.Instance.db.GetCollection<Order>("VoidLog").FindAll());
             Assert.True(voided.IsVoid);
             Assert.Equal(10, voided.Payment.PaidAmount);
+            await Assert.ThrowsAsync<HubException>(() => tills.Caller.InvokeAsync("CheckOut", (Order)null));
         }
 
         [Fact]
