@@ -18,8 +18,8 @@ namespace NordaRio
             set
             {
                 var table = StoreDB.Instance.db.GetCollection<PosInfo>(typeof(PosInfo).Name);
-                var group = table.FindById(value.Id);
-                if (group == null)
+                var existing = table.FindById(value.Id);
+                if (existing == null)
                 {
                     table.Insert(value);
                 }

@@ -68,9 +68,9 @@ namespace NordaRio
                 {
                     return false;
                 }
-                var storetable = StoreDB.Instance.db.GetCollection<TableGroup>(typeof(TableGroup).Name);
-                var _group = storetable.FindById(group.Id);
-                if (_group == null)
+                var groups = StoreDB.Instance.db.GetCollection<TableGroup>(typeof(TableGroup).Name);
+                var storedGroup = groups.FindById(group.Id);
+                if (storedGroup == null)
                 {
                     if(group.Tables == null)
                     {
@@ -81,30 +81,30 @@ namespace NordaRio
                         table.Id = group.Tables.Count + 1;
                     }
                     group.Tables.Add(table);
-                    storetable.Insert(group);
+                    groups.Insert(group);
                 }
                 else
                 {
-                    if(_group.Tables == null)
+                    if(storedGroup.Tables == null)
                     {
-                        _group.Tables = new List<StoreTable>();
+                        storedGroup.Tables = new List<StoreTable>();
                     }
                     if(table.Id < 0)
                     {
-                        table.Id = _group.Tables.Count + 1;
-                        _group.Tables.Add(table);
+                        table.Id = storedGroup.Tables.Count + 1;
+                        storedGroup.Tables.Add(table);
                     }
                     else
                     {
-                        var remove = _group.Tables.FirstOrDefault(x => x.Id == table.Id);
+                        var remove = storedGroup.Tables.FirstOrDefault(x => x.Id == table.Id);
                         if (remove != null)
                         {
-                            _group.Tables.Remove(remove);
+                            storedGroup.Tables.Remove(remove);
                         }
-                        _group.Tables.Add(table);
+                        storedGroup.Tables.Add(table);
                     }
                    
-                    storetable.Update(_group);
+                    groups.Update(storedGroup);
                 }
                 ret = true;
             }
