@@ -118,23 +118,21 @@ namespace NordaRio
         {
             var col = StoreDB.Instance.db.GetCollection<Item>(typeof(Item).Name);
             col.EnsureIndex(x => x.Name);
-            List<Item> items = col.Query()
+            return col.Query()
               .Where(x => x.Name.ToUpper().StartsWith(searchWord.ToUpper()))
               .OrderBy(x => x.Name)
               .Limit(10)
               .ToList();
-            return items;
         }
         public static List<Item> FindItemContain(string searchWord, int count = 10)
         {
             var col = StoreDB.Instance.db.GetCollection<Item>(typeof(Item).Name);
             col.EnsureIndex(x => x.Name);
-            List<Item> items = col.Query()
+            return col.Query()
               .Where(x => x.Name.ToUpper().Contains(searchWord.ToUpper()))
               .OrderBy(x => x.Name)
               .Limit(count)
               .ToList();
-            return items;
         }
     }
 }
