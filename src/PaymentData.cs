@@ -43,7 +43,7 @@ namespace NordaRio
                         col.Update(value);
                         return true;
                     }
-                };
+                }
                 col.Insert(value);
                 return true;
             }

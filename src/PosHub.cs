@@ -48,7 +48,7 @@ namespace NordaRio
         #endregion
 
         #region management action
-            public async Task SaveItems(ICollection<Item> newItems)
+        public async Task SaveItems(ICollection<Item> newItems)
         {
             DataController<Item>.AllData = newItems;
             await Clients.Others.SendAsync("GetItems", DataController<Item>.AllData);
