@@ -17,7 +17,7 @@ namespace NordaRio
                 return ReportDB.Instance.db.GetCollection<Order>(typeof(Order).Name).FindOne(Query.All(Query.Descending));
             }
         }
-        public static Order FindItemById(int Id)
+        public static Order FindPaymentById(int Id)
         {
             ReportDB.Instance.db.GetCollection<Order>(typeof(Order).Name).EnsureIndex(x => x.Id);
             return ReportDB.Instance.db.GetCollection<Order>(typeof(Order).Name).FindById(Id);

@@ -137,9 +137,9 @@ namespace NordaRio
         public async Task CheckOutStoresTheOrderAndVoidsTheOldCopyWhenCheckedOutAgain()
         {
             var order = await Passed<Order>("CheckOut", "CheckOut", new Order { IsPaid = true, Payment = new Payment { PaidAmount = 10 } });
-            Assert.Equal(10, PaymentData.FindItemById(order.Id).Payment.PaidAmount);
+            Assert.Equal(10, PaymentData.FindPaymentById(order.Id).Payment.PaidAmount);
             await Passed<Order>("CheckOut", "CheckOut", new Order { Id = order.Id, IsPaid = true, Payment = new Payment { PaidAmount = 12 } });
-            Assert.Equal(12, PaymentData.FindItemById(order.Id).Payment.PaidAmount);
+            Assert.Equal(12, PaymentData.FindPaymentById(order.Id).Payment.PaidAmount);
             var voided = Assert.Single(ReportDB.Instance.db.GetCollection<Order>("VoidLog").FindAll());
             Assert.True(voided.IsVoid);
             Assert.Equal(10, voided.Payment.PaidAmount);
