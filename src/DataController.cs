@@ -63,8 +63,8 @@ namespace NordaRio
             try
             {
                 var col = StoreDB.Instance.db.GetCollection<T>(typeof(T).Name);
-                var d = col.FindById(id);
-                if (d != null)
+                var existing = col.FindById(id);
+                if (existing != null)
                 {
                     col.Delete(id);
                 }
